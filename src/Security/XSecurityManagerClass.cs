@@ -1,0 +1,111 @@
+using System;
+using System.Text;
+using System.Security.Cryptography;
+
+namespace Com.Beltetro.RD.Core.CommonUtils.Security
+{
+    public class XSecurityManagerClass
+    {
+        private const string DES_KEY = "DESKey";
+        private System.Security.Cryptography.TripleDES SAL = new System.Security.Cryptography.TripleDESCryptoServiceProvider();
+        public XSecurityManagerClass()
+            : this(false)
+        {
+
+        }
+        public XSecurityManagerClass(bool ReadKeyFromConfig)
+            : this(ReadKeyFromConfig, DES_KEY)
+        {
+        }
+        public XSecurityManagerClass(bool ReadKeyFromConfig, string ConfigKeyName)
+        {
+            CommonUtilsClass cu = new CommonUtilsClass();
+            cu.REG_KEY = "LanteVik";
+            SAL.Mode = CipherMode.CBC;
+            if (ReadKeyFromConfig)
+                KeyIVSTR = cu.ReadReg(ConfigKeyName, "").ToString();
+        }
+        /// <summary>
+        /// Get/Set Key/IV based on byte array
+        /// </summary>
+        public byte[] KeyIV
+        {
+            get
+            {
+                return SAL.Key;
+            }
+            set
+            {
+                if (value.Length == 24)
+                    SAL.Key = value;
+            }
+        }
+        /// <summary>
+        /// Get/Set Key/IV based on string
+        /// </summary>
+        public string KeyIVSTR
+        {
+            set
+            {
+                KeyIV = Encoding.ASCII.GetBytes(value);
+            }
+            get
+            {
+                return Convert.ToBase64String(SAL.Key);
+            }
+        }
+        /// <summary>
+        /// Encrypt the given message based on Triple DES Algorythim.
+        /// </summary>
+        /// <param name="Message">Message bytes</param>
+        /// <returns>The encrypted result </returns>
+        public byte[] Encrypt(byte[] Message)
+        {
+            return SAL.CreateEncryptor().TransformFinalBlock(Message, 0, Message.Length);
+        }
+        /// <summary>
+        /// Encrypt the given message based on Triple DES Algorythim. the method
+        /// handle the process of encoding the message string to ASCII bytes array
+        /// </summary>
+        /// <param name="Message">Message string</param>
+        /// <returns>The encrypted result in  64b base string</returns>
+        public string EncryptToString(string Message)
+        {
+            return Convert.ToBase64String(Encrypt(Encoding.ASCII.GetBytes(Message)));
+        }
+        /// <summary>
+        /// Encrypt the given message string, encoded as ASCII bytes,
+        /// using the Triple DES algorythim.
+        /// </summary>
+        /// <param name="Message"></param>
+        public byte[] Encrypt(string Message)
+        {
+            return Encrypt(Encoding.ASCII.GetBytes(Message));
+
+
+        }
+        public string DecryptToString(byte[] Message)
+        {
+            return Encoding.ASCII.GetString(Decrypt(Message));
+        }
+        public string DecryptToString(string Message)
+        {
+            return Encoding.ASCII.GetString(Decrypt(Convert.FromBase64CharArray(Message.ToCharArray(), 0, Message.Length)));
+
+        }
+
+        /// <summary>
+        /// Decrypt the given bytes using a Triple DES Algorythim and
+        /// via provider CryptoServiceProvider that makes the session  for
+        /// triple des service provider and decription
+        /// </summary>
+        /// <param name="Message"></param>
+        /// <returns></returns>
+        public byte[] Decrypt(byte[] Message)
+        {
+
+            return SAL.CreateDecryptor().TransformFinalBlock(Message, 0, Message.Length);
+        }
+
+    }
+}
