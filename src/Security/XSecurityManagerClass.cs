@@ -23,7 +23,7 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
             cu.REG_KEY = "LanteVik";
             SAL.Mode = CipherMode.CBC;
             if (ReadKeyFromConfig)
-                KeyIVSTR = cu.ReadReg(ConfigKeyName, "").ToString();
+                KeyIVSTR = cu.ReadReg(ConfigKeyName, (object)"").ToString();
         }
         /// <summary>
         /// Get/Set Key/IV based on byte array

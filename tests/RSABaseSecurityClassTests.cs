@@ -1,0 +1,56 @@
+using System;
+using System.Text;
+using Com.Beltetro.RD.Core.CommonUtils.Security;
+using Xunit;
+
+namespace Com.Beltetro.RD.Core.CommonUtils.Tests
+{
+    public class RSABaseSecurityClassTests
+    {
+        [Fact]
+        public void EncryptsAndDecrypts()
+        {
+            RSABaseSecurityClass RSA = new RSABaseSecurityClass(false);
+            byte[] Message = Encoding.ASCII.GetBytes("bytes");
+            Assert.Equal(Message, RSA.Decrypt(RSA.Encrypt(Message)));
+            Assert.Equal("text", RSA.DecryptToString(RSA.EncryptToString("text")));
+        }
+
+        [Fact]
+        public void PublicKeyEncryptsForOwner()
+        {
+            RSABaseSecurityClass Owner = new RSABaseSecurityClass(false);
+            RSABaseSecurityClass Sender = new RSABaseSecurityClass(false);
+            Sender.PublicKey = Owner.PublicKey;
+            Assert.Equal("for owner", Owner.DecryptToString(Sender.Encrypt("for owner")));
+        }
+
+        [Fact]
+        public void DecryptOfNoCipherIsEmpty()
+        {
+            Assert.Empty(new RSABaseSecurityClass(false).Decrypt(new byte[] { 1, 2, 3 }));
+        }
+
+        [Fact]
+        public void KeyFromRegistryIsShared()
+        {
+            RSABaseSecurityClass First = new RSABaseSecurityClass(true, 0, "TestRSAShared");
+            RSABaseSecurityClass Second = new RSABaseSecurityClass(true, 0, "TestRSAShared");
+            Assert.Equal(First.PublicKey, Second.PublicKey);
+            Assert.Equal("shared", Second.DecryptToString(First.EncryptToString("shared")));
+        }
+
+        [Fact]
+        public void ExpiredKeyIsReplacedAndKept()
+        {
+            CommonUtilsClass CU = new CommonUtilsClass();
+            CU.REG_KEY = "TestRSAExpired";
+            RSABaseSecurityClass Old = new RSABaseSecurityClass(true, 5, CU.REG_KEY);
+            Assert.Equal(Old.PublicKey, new RSABaseSecurityClass(true, 5, CU.REG_KEY).PublicKey);
+            CU.SaveReg("RSACreationDate", DateTime.Now.AddMinutes(-10));
+            RSABaseSecurityClass New = new RSABaseSecurityClass(true, 5, CU.REG_KEY);
+            Assert.NotEqual(Old.PublicKey, New.PublicKey);
+            Assert.Equal(New.PublicKey, new RSABaseSecurityClass(true, 5, CU.REG_KEY).PublicKey);
+        }
+    }
+}
