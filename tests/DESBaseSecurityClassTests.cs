@@ -1,4 +1,3 @@
-using System.Security.Cryptography;
 using System.Text;
 using Com.Beltetro.RD.Core.CommonUtils.Security;
 using Xunit;
