@@ -52,6 +52,7 @@ namespace Com.Beltetro.RD.Core.CommonUtils
                 else return false;
             }
             catch { return false; }
+            finally { if (rk != null) rk.Close(); }
 
         }
         /// <summary>
@@ -74,6 +75,7 @@ namespace Com.Beltetro.RD.Core.CommonUtils
                 else return false;
             }
             catch { return false; }
+            finally { if (rk != null) rk.Close(); }
         }
         /// <summary>
         /// This method takes a key name and key value and save it in Registry
@@ -91,10 +93,11 @@ namespace Com.Beltetro.RD.Core.CommonUtils
                 rk.SetValue(Key, KeyValue);
                 return;
             }
-            catch (Exception ex)
+            catch
             {
-                bool TestVar = ex.Message != (string)null;
+                throw;
             }
+            finally { if (rk != null) rk.Close(); }
 
         }
         /// <summary>
@@ -112,7 +115,8 @@ namespace Com.Beltetro.RD.Core.CommonUtils
                 rk.SetValue(Key, KeyValue);
                 return;
             }
-            catch { }
+            catch { throw; }
+            finally { if (rk != null) rk.Close(); }
         }
 
         /// <summary>
@@ -129,7 +133,8 @@ namespace Com.Beltetro.RD.Core.CommonUtils
                 if (rk!=null)
                     rk.DeleteValue(Key,false);
             }
-            catch { }
+            catch { throw; }
+            finally { if (rk != null) rk.Close(); }
         }
         /// <summary>
         /// Delete a key from the default application registry node
@@ -145,7 +150,8 @@ namespace Com.Beltetro.RD.Core.CommonUtils
                     rk.DeleteValue(Key, false);
                 return;
             }
-            catch (Exception ex) { return; }
+            catch { throw; }
+            finally { if (rk != null) rk.Close(); }
         }
 
         /// <summary>
@@ -176,6 +182,7 @@ namespace Com.Beltetro.RD.Core.CommonUtils
                 return null;
             }
             catch { return null; }
+            finally { if (rk != null) rk.Close(); }
 
 
         }
@@ -210,6 +217,7 @@ namespace Com.Beltetro.RD.Core.CommonUtils
                 else return null;
             }
             catch { return null; }
+            finally { if (rk != null) rk.Close(); }
         }
     }
     

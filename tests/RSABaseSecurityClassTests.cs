@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Security.Cryptography;
 using System.Text;
 using Com.Beltetro.RD.Core.CommonUtils.Security;
 using Xunit;
@@ -29,6 +31,22 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Tests
         public void DecryptOfNoCipherIsEmpty()
         {
             Assert.Empty(new RSABaseSecurityClass(false).Decrypt(new byte[] { 1, 2, 3 }));
+        }
+
+        [Fact]
+        public void EncryptOfTooLongMessageThrows()
+        {
+            Assert.Throws<CryptographicException>(() => new RSABaseSecurityClass(false).EncryptToString(new string('x', 200)));
+        }
+
+        [Fact]
+        public void UnsavableKeyThrows()
+        {
+            // A file where the key's folder belongs keeps Mono's registry from writing the key
+            string Node = Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine", "software", "beltetro");
+            Directory.CreateDirectory(Node);
+            File.WriteAllText(Path.Combine(Node, "testrsablocked"), "");
+            Assert.Throws<IOException>(() => new RSABaseSecurityClass(true, 0, "TestRSABlocked"));
         }
 
         [Fact]

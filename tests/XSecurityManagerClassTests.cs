@@ -1,4 +1,4 @@
-using System;
+using System.Security.Cryptography;
 using System.Text;
 using Com.Beltetro.RD.Core.CommonUtils.Security;
 using Xunit;
@@ -22,15 +22,24 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Tests
             const string Key = "0123456789abcdefghijklmn";
             new CommonUtilsClass().SaveReg(@"SOFTWARE\BELTETRO\LanteVik", "TestDESKey", Key);
             XSecurityManagerClass X = new XSecurityManagerClass(true, "TestDESKey");
-            Assert.Equal(Convert.ToBase64String(Encoding.ASCII.GetBytes(Key)), X.KeyIVSTR);
-            Assert.Equal("text", X.DecryptToString(X.EncryptToString("text")));
+            Assert.Equal(Key, X.KeyIVSTR);
+            string Cipher = X.EncryptToString("first block, then more text");
+            Assert.Equal("first block, then more text", new XSecurityManagerClass(true, "TestDESKey").DecryptToString(Cipher));
         }
 
         [Fact]
-        public void MissingRegistryKeyKeepsRandomKey()
+        public void KeyIVSTRLetsAnotherInstanceDecrypt()
         {
-            XSecurityManagerClass X = new XSecurityManagerClass(true);
-            Assert.Equal("text", X.DecryptToString(X.EncryptToString("text")));
+            XSecurityManagerClass First = new XSecurityManagerClass();
+            XSecurityManagerClass Second = new XSecurityManagerClass();
+            Second.KeyIVSTR = First.KeyIVSTR;
+            Assert.Equal("shared key", Second.DecryptToString(First.EncryptToString("shared key")));
+        }
+
+        [Fact]
+        public void MissingRegistryKeyThrows()
+        {
+            Assert.Throws<CryptographicException>(() => new XSecurityManagerClass(true));
         }
     }
 }

@@ -62,7 +62,7 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
             }
             catch
             {
-                return new byte[0];
+                throw;
             }
         }
         public byte[] Encrypt(string Message)

@@ -134,7 +134,7 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
             }
             catch (Exception ex)
             {
-                return new byte[0];
+                throw;
             }
         }
         /// <summary>
@@ -152,7 +152,7 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
             }
             catch (Exception ex)
             {
-                return new byte[0];
+                throw;
             }
         }
         public string EncryptToString(string Message)

@@ -22,6 +22,8 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
             CommonUtilsClass cu = new CommonUtilsClass();
             cu.REG_KEY = "LanteVik";
             SAL.Mode = CipherMode.CBC;
+            // A fixed IV, so that any instance with the same key decrypts what another encrypted
+            SAL.IV = new byte[8];
             if (ReadKeyFromConfig)
                 KeyIVSTR = cu.ReadReg(ConfigKeyName, (object)"").ToString();
         }
@@ -38,6 +40,8 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
             {
                 if (value.Length == 24)
                     SAL.Key = value;
+                else
+                    throw new CryptographicException("The Triple DES key must be 24 bytes long");
             }
         }
         /// <summary>
@@ -47,11 +51,11 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
         {
             set
             {
-                KeyIV = Encoding.ASCII.GetBytes(value);
+                KeyIV = Encoding.GetEncoding(28591).GetBytes(value);
             }
             get
             {
-                return Convert.ToBase64String(SAL.Key);
+                return Encoding.GetEncoding(28591).GetString(SAL.Key);
             }
         }
         /// <summary>
