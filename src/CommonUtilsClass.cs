@@ -93,10 +93,6 @@ namespace Com.Beltetro.RD.Core.CommonUtils
                 rk.SetValue(Key, KeyValue);
                 return;
             }
-            catch
-            {
-                throw;
-            }
             finally { if (rk != null) rk.Close(); }
 
         }
@@ -115,7 +111,6 @@ namespace Com.Beltetro.RD.Core.CommonUtils
                 rk.SetValue(Key, KeyValue);
                 return;
             }
-            catch { throw; }
             finally { if (rk != null) rk.Close(); }
         }
 
@@ -133,7 +128,6 @@ namespace Com.Beltetro.RD.Core.CommonUtils
                 if (rk!=null)
                     rk.DeleteValue(Key,false);
             }
-            catch { throw; }
             finally { if (rk != null) rk.Close(); }
         }
         /// <summary>
@@ -150,7 +144,6 @@ namespace Com.Beltetro.RD.Core.CommonUtils
                     rk.DeleteValue(Key, false);
                 return;
             }
-            catch { throw; }
             finally { if (rk != null) rk.Close(); }
         }
 

@@ -7,6 +7,8 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
     public class XSecurityManagerClass
     {
         private const string DES_KEY = "DESKey";
+        // Latin-1: each character of the key string stands for one key byte
+        private static readonly Encoding KeyEncoding = Encoding.GetEncoding(28591);
         private System.Security.Cryptography.TripleDES SAL = new System.Security.Cryptography.TripleDESCryptoServiceProvider();
         public XSecurityManagerClass()
             : this(false)
@@ -51,11 +53,11 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
         {
             set
             {
-                KeyIV = Encoding.GetEncoding(28591).GetBytes(value);
+                KeyIV = KeyEncoding.GetBytes(value);
             }
             get
             {
-                return Encoding.GetEncoding(28591).GetString(SAL.Key);
+                return KeyEncoding.GetString(SAL.Key);
             }
         }
         /// <summary>
