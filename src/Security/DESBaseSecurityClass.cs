@@ -56,14 +56,7 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
 
         public byte[] Encrypt(byte[] Message)
         {
-            try
-            {
-                return DESP.EncryptValue(Message);
-            }
-            catch
-            {
-                throw;
-            }
+            return DESP.EncryptValue(Message);
         }
         public byte[] Encrypt(string Message)
         {

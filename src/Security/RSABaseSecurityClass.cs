@@ -128,14 +128,7 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
         /// <param name="Message"></param>
         public byte[] Encrypt(string Message)
         {
-            try
-            {
-                return Encrypt(System.Text.Encoding.ASCII.GetBytes(Message));
-            }
-            catch (Exception ex)
-            {
-                throw;
-            }
+            return Encrypt(System.Text.Encoding.ASCII.GetBytes(Message));
         }
         /// <summary>
         /// Start the encryption for the bytes as message using
@@ -145,15 +138,7 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
         /// <param name="Message"></param>
         public byte[] Encrypt(byte[] Message)
         {
-            try
-            {
-                return RSAP.Encrypt(Message, true);
-
-            }
-            catch (Exception ex)
-            {
-                throw;
-            }
+            return RSAP.Encrypt(Message, true);
         }
         public string EncryptToString(string Message)
         {
