@@ -112,7 +112,7 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
             try
             {
                 // acuire crypt context
-                hProv = bNb.Sec.Context.AcquireContext(ProvType.PROV_RSA_FULL);
+                hProv = Context.AcquireContext(ProvType.PROV_RSA_FULL);
 
                 // fill seed array with random bytes
                 bool ret = Crypto.CryptGenRandom(hProv, seed.Length, seed);

@@ -14,7 +14,7 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
     {
         private const string RSA_CREATION_DATE_KEY = "RSACreationDate";
         private const string RSA_KEY = "RSAKey";
-        private System.Security.Cryptography.RSACryptoServiceProvider RSAP = new System.Security.Cryptography.RSACryptoServiceProvider();
+        private RSACryptoServiceProvider RSAP = new RSACryptoServiceProvider();
         private CommonUtilsClass CU = new CommonUtilsClass();
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
         /// <param name="Message"></param>
         public byte[] Encrypt(string Message)
         {
-            return Encrypt(System.Text.Encoding.ASCII.GetBytes(Message));
+            return Encrypt(Encoding.ASCII.GetBytes(Message));
         }
         /// <summary>
         /// Start the encryption for the bytes as message using
@@ -157,11 +157,11 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
         }
         public string DecryptToString(byte[] Message)
         {
-            return System.Text.Encoding.ASCII.GetString(this.Decrypt(Message));
+            return Encoding.ASCII.GetString(this.Decrypt(Message));
         }
         public string DecryptToString(string Message)
         {
-            return System.Text.Encoding.ASCII.GetString(Decrypt(Convert.FromBase64CharArray(Message.ToCharArray(), 0, Message.Length)));
+            return Encoding.ASCII.GetString(Decrypt(Convert.FromBase64CharArray(Message.ToCharArray(), 0, Message.Length)));
             
         }
     }

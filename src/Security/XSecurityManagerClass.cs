@@ -9,7 +9,7 @@ namespace Com.Beltetro.RD.Core.CommonUtils.Security
         private const string DES_KEY = "DESKey";
         // Latin-1: each character of the key string stands for one key byte
         private static readonly Encoding KeyEncoding = Encoding.GetEncoding(28591);
-        private System.Security.Cryptography.TripleDES SAL = new System.Security.Cryptography.TripleDESCryptoServiceProvider();
+        private TripleDES SAL = new TripleDESCryptoServiceProvider();
         public XSecurityManagerClass()
             : this(false)
         {
